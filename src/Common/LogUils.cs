@@ -141,6 +141,17 @@ namespace Autodesk.Aec.Ifc.Common
 
         public static void LogDebug(string strMsg)
         {
+            if (m_severityLevel == LogSeverity.SeverityLevel.eError ||
+                m_severityLevel == LogSeverity.SeverityLevel.eWarning ||
+                m_severityLevel == LogSeverity.SeverityLevel.eInfo)
+                return;
+
+            LogMessage message = new LogMessage(LogSeverity.SeverityLevel.eDebug,
+                                                AppDomain.CurrentDomain.FriendlyName,
+                                                Environment.MachineName,
+                                                strMsg,
+                                                System.DateTime.Now);
+            GetLogger().LogMessage(message);
         }
 
         public static void Log(string strMsg)

@@ -75,7 +75,7 @@ namespace Autodesk.Aec.Ifc.Common.Tests
         public void SeverityLevelFiltersMessages()
         {
             var expected = new[] {
-                Tuple.Create(LogSeverity.SeverityLevel.eDebug, "i w e x"),
+                Tuple.Create(LogSeverity.SeverityLevel.eDebug, "d i w e x"),
                 Tuple.Create(LogSeverity.SeverityLevel.eInfo, "i w e x"),
                 Tuple.Create(LogSeverity.SeverityLevel.eWarning, "w e x"),
                 Tuple.Create(LogSeverity.SeverityLevel.eError, "e") };
@@ -83,6 +83,7 @@ namespace Autodesk.Aec.Ifc.Common.Tests
             {
                 AppLogger.startEmptyLogging();
                 AppLogger.SeverityLevel = level.Item1;
+                AppLogger.LogDebug("d");
                 AppLogger.LogInfo("i");
                 AppLogger.LogWarning("w");
                 AppLogger.LogError("e");
