@@ -24,10 +24,11 @@ namespace Autodesk.Aec.Ifc.Common.Example
             helloTask.StopTaskWaitForCompletion(5000);
             watchdogTask.StopTaskWaitForCompletion(5000);
 
+            string peak = String.Format("Peak virtual memory: {0:F2}Gb", watchdog.PeakVirtualMemoryGb);
             AppLogger.LogInfo("The tasks have stopped");
-            AppLogger.LogWarning(String.Format("Peak virtual memory: {0:F2}Gb", watchdog.PeakVirtualMemoryGb));
+            AppLogger.LogWarning(peak);
             Console.WriteLine(watchdog.StatusString);
-            Console.WriteLine("Peak virtual memory: {0:F2}Gb", watchdog.PeakVirtualMemoryGb);
+            Console.WriteLine(peak);
         }
     }
 }
