@@ -48,6 +48,8 @@ namespace Autodesk.Aec.Ifc.Common
         private static string GetCompressedStackTrace(Exception ex)
         {
             string strTemp = ex.StackTrace;
+            if (strTemp == null)
+                return String.Empty;
             StringBuilder sbOutput = new StringBuilder();
             string[] strings =
                 strTemp.Split(new string[1] { System.Environment.NewLine }, StringSplitOptions.None);

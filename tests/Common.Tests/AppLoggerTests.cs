@@ -51,6 +51,11 @@ namespace Autodesk.Aec.Ifc.Common.Tests
                          lines.Take(5));
             Assert.Contains(lines.Skip(5), l => l.Contains("LogThrown"));
 
+            // an exception that was never thrown has no stack trace
+            AppLogger.LogException(new InvalidOperationException("y"));
+            Assert.Equal(" [" + m_source + ":Error]y", File.ReadAllLines(m_path).Last(l => l.StartsWith(" [")));
+            lines = File.ReadAllLines(m_path);
+
             // every message is written as it comes, so the stack is empty and a dump writes nothing twice
             Assert.Equal(0, AppLogger.GetMessageStackCount());
             Assert.Equal(0, AppLogger.GetMessageStackWarningCount());
