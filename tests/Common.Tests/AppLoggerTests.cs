@@ -53,8 +53,8 @@ namespace Autodesk.Aec.Ifc.Common.Tests
 
             // an exception that was never thrown has no stack trace
             AppLogger.LogException(new InvalidOperationException("y"));
-            Assert.Equal(" [" + m_source + ":Error]y", File.ReadAllLines(m_path).Last(l => l.StartsWith(" [")));
             lines = File.ReadAllLines(m_path);
+            Assert.Equal(" [" + m_source + ":Error]y", lines.Last(l => l.StartsWith(" [")));
 
             // every message is written as it comes, so the stack is empty and a dump writes nothing twice
             Assert.Equal(0, AppLogger.GetMessageStackCount());
