@@ -518,7 +518,7 @@ namespace Autodesk.Aec.Ifc.Common
                              objMessage.Message,
                              objMessage.TimeStamp);
                 m_LogMessageList.Add(objMessage);
-                if (m_LogMessageList.Count > 0)
+                if (m_LogMessageList.Count > c_MAX_STACK_COUNT)
                     DumpMessageStack();
             }
             catch (Exception ex)
