@@ -20,15 +20,15 @@ namespace Autodesk.Aec.Ifc.Common.Tasks
 			}
 			catch(System.Threading.ThreadAbortException ex)
 			{
-				System.Diagnostics.Trace.WriteLine((object)ex);
+				System.Diagnostics.Trace.WriteLine(ex);
 			}
 			catch(System.Threading.ThreadInterruptedException ex)
 			{
-				System.Diagnostics.Trace.WriteLine((object)ex);
+				System.Diagnostics.Trace.WriteLine(ex);
 			}
 			catch(Exception ex)
 			{
-				System.Diagnostics.Trace.WriteLine((object)ex);
+				System.Diagnostics.Trace.WriteLine(ex);
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace Autodesk.Aec.Ifc.Common.Tasks
 				}
 				catch(Exception ex)
 				{
-					System.Diagnostics.Trace.WriteLine((object)ex);
+					System.Diagnostics.Trace.WriteLine(ex);
 				}
 			}
 		}

@@ -29,15 +29,15 @@ namespace Autodesk.Aec.Ifc.Common.Tasks
 			}
 			catch(System.Threading.ThreadAbortException ex)
 			{
-				System.Diagnostics.Trace.WriteLine((object)ex);
+				System.Diagnostics.Trace.WriteLine(ex);
 			}
 			catch(System.Threading.ThreadInterruptedException ex)
 			{
-				System.Diagnostics.Trace.WriteLine((object)ex);
+				System.Diagnostics.Trace.WriteLine(ex);
 			}
 			catch(Exception ex)
 			{
-				System.Diagnostics.Trace.WriteLine((object)ex);
+				System.Diagnostics.Trace.WriteLine(ex);
 			}
 		}
 
