@@ -782,7 +782,7 @@ namespace Autodesk.Aec.Ifc.Common
 
         public static string GetDefaultCustomPsetPrefixName()
         {
-            string[] splits = s_CustomPsetPrefix.Split(('|'));
+            string[] splits = s_CustomPsetPrefix.Split('|');
             return splits[0];
         }
 
@@ -793,7 +793,7 @@ namespace Autodesk.Aec.Ifc.Common
 
         public static bool  IsCustomPset(string psetName)
         {
-            string[] splits = s_CustomPsetPrefix.Split(('|'));
+            string[] splits = s_CustomPsetPrefix.Split('|');
             foreach (string split in splits)
             {
                 if (psetName.ToUpper().StartsWith(split.ToUpper()))
@@ -804,7 +804,7 @@ namespace Autodesk.Aec.Ifc.Common
 
         public static bool IsCustomPset(string psetName, string customPsetSuffixName)
         {
-            string[] splits = s_CustomPsetPrefix.Split(('|'));
+            string[] splits = s_CustomPsetPrefix.Split('|');
             foreach (string split in splits)
             {
                 if (string.Compare(psetName, split + customPsetSuffixName, true) == 0)
